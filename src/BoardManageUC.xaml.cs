@@ -3,14 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using MjLib;
-using MjLib.DBUtils;
 using VALSALIN.Modules;
-using DevExpress.Xpf.Printing;
 using System.ComponentModel;
-using MjLib.Util;
-using DevExpress.Data;
-using MjLib.SKYFile;
-using MjLib.FTPFile;
 using FluentFTP;
 
 

@@ -453,6 +453,14 @@ namespace VALSALIN
         /// </summary>
         void LoadSettings()
         {
+            // 저장된 숨김 메뉴 표시 (m_isFinishedLoading 이 false 라 변경으로 치지 않음)
+            string hiddenItems = m_cfgForm.GetValue("TreeViewMenu_HiddenItems", "");
+            foreach (string name in hiddenItems.Split(',', System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                TreeViewItem item = LogicalTreeHelper.FindLogicalNode(this.trvMenu, name) as TreeViewItem;
+                if (item != null)
+                    SetTreeViewItemHidden(item, true);
+            }
         }
 
         /// <summary>

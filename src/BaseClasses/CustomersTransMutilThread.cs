@@ -1,11 +1,6 @@
-using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Docking;
-using DevExpress.Xpf.Grid;
 using MjLib;
 using MjLib.DB;
 using VALSALIN.Classes;
-using VALSALIN.Forms;
 using VALSALIN.RecoveryForms;
 using System;
 using System.Data;

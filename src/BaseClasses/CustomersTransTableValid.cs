@@ -48,7 +48,7 @@ namespace VALSALIN.BaseClasses
 
             // The stored password is decrypted with GVar.CRYPT_KEY just before use, so the plain
             // value exists only in this local.
-            p = "ENCRYPTED_DB_PASSWORD";
+            p = "<ENCRYPTED_DB_PASSWORD>";
             p = MjLib.Crypto.DecryptAES128(p, GVar.CRYPT_KEY);
             // "allow user variables=true" lets statements use @name session variables. "default
             // command timeout=0" removes the client time limit, so long statements are never cut
