@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows;
 using MjLib;
 using MjWpfForms;
+using MySqlConnector;
 
 namespace VALSALIN
 {
@@ -23,10 +24,13 @@ namespace VALSALIN
         }
 
         /// <summary>
-        /// 창 로드 공통: 저장된 창 크기 복원
+        /// 창 로드 공통: 로그인 확인, 저장된 창 크기 복원
         /// </summary>
         public static bool WindowLoadedCommon(Window _wnd, IConfigManager _cfg)
         {
+            if (GVar.LoginUser == null)
+                return false;
+
             string sName = _wnd.GetType().Name;
             double dWidth, dHeight;
 
@@ -51,6 +55,24 @@ namespace VALSALIN
             string sName = _wnd.GetType().Name;
             _cfg.SetValue(sName + ".Width", _wnd.ActualWidth.ToString(CultureInfo.InvariantCulture));
             _cfg.SetValue(sName + ".Height", _wnd.ActualHeight.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// 프로그램 DB 전체를 _sFolder 의 파일(DB명_일시.sql)로 백업하고 파일 경로를 반환
+        /// </summary>
+        public static string BackupDatabase(string _sFolder)
+        {
+            Directory.CreateDirectory(_sFolder);
+
+            using (MySqlConnection conn = new MySqlConnection(GVar.Db.ConnectionString))
+            using (MySqlCommand cmd = conn.CreateCommand())
+            using (MySqlBackup mb = new MySqlBackup(cmd))
+            {
+                conn.Open();
+                string sFile = Path.Combine(_sFolder, conn.Database + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".sql");
+                mb.ExportToFile(sFile);
+                return sFile;
+            }
         }
 
         /// <summary>

@@ -5,12 +5,11 @@ using System.Windows;
 using Microsoft.Win32;
 using MjLib;
 using MjWpfForms;
-using MySqlConnector;
 
 namespace VALSALIN.MainSystem
 {
     /// <summary>
-    /// 하드백업: 프로그램 DB 전체를 선택한 폴더의 파일(DB명_일시.sql)로 저장
+    /// 하드백업: 프로그램 DB 전체를 선택한 폴더에 저장
     /// </summary>
     public partial class DataBackUpWindow : Window
     {
@@ -61,16 +60,7 @@ namespace VALSALIN.MainSystem
             string sFile;
             try
             {
-                Directory.CreateDirectory(sFolder);
-
-                using (MySqlConnection conn = new MySqlConnection(GVar.Db.ConnectionString))
-                using (MySqlCommand cmd = conn.CreateCommand())
-                using (MySqlBackup mb = new MySqlBackup(cmd))
-                {
-                    conn.Open();
-                    sFile = Path.Combine(sFolder, conn.Database + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".sql");
-                    mb.ExportToFile(sFile);
-                }
+                sFile = GMod.BackupDatabase(sFolder);
             }
             catch (Exception ex)
             {

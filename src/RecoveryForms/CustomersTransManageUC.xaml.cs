@@ -43,7 +43,7 @@ namespace VALSALIN.RecoveryForms
                 if (dtAgency != null)
                 {
                     cmbAgencyS.ItemsSource = dtAgency.DefaultView;
-                    cmbAgencyE.ItemsSource = dtAgency.DefaultView;
+                    cmbAgencyE.ItemsSource = new DataView(dtAgency);
                 }
             }
         }
