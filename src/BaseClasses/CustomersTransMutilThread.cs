@@ -1023,15 +1023,16 @@ namespace VALSALIN.BaseClasses
                     sSql += " ," + dtData.Rows[i]["input_type"]?.ToString();
                     sSql += " ," + dtData.Rows[i]["receipt_yn"]?.ToString();
                     // An empty receipt_date, which is what a database NULL turns into through
-                    // ToString(), is written as SQL null. Other dates are quoted as text.
+                    // ToString(), is written as SQL null. Other dates are parsed and written back as
+                    // yyyy-MM-dd HH:mm:ss, whatever the culture.
                     if (dtData.Rows[i]["receipt_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["receipt_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["receipt_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     if (dtData.Rows[i]["email_send_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["email_send_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["email_send_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     sSql += " ,'" + SqlEscape(dtData.Rows[i]["remarks"].ToString()) + "'";
                     sSql += " ," + dtData.Rows[i]["pos_close_key"]?.ToString();
                     sSql += " ,now(), 0 ,now(), 0";
@@ -1114,11 +1115,11 @@ namespace VALSALIN.BaseClasses
                     if (dtData.Rows[i]["receipt_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["receipt_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["receipt_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     if (dtData.Rows[i]["email_send_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["email_send_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["email_send_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     sSql += " ,'" + SqlEscape(dtData.Rows[i]["remarks"].ToString()) + "'";
                     sSql += " ," + dtData.Rows[i]["pos_close_key"]?.ToString();
                     sSql += " ,now(), 0 ,now(), 0";
@@ -1784,7 +1785,7 @@ namespace VALSALIN.BaseClasses
                     if (dtData.Rows[i]["receipt_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["receipt_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["receipt_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     sSql += " ,'" + SqlEscape(dtData.Rows[i]["remarks"].ToString()) + "'";
                     sSql += " ,now(), 0 ,now(), 0";
                     sSql += ")";
@@ -1865,7 +1866,7 @@ namespace VALSALIN.BaseClasses
                     if (dtData.Rows[i]["receipt_date"].ToString() == "")
                         sSql += " , null";
                     else
-                        sSql += " , '" + dtData.Rows[i]["receipt_date"].ToString() + "'";
+                        sSql += " , '" + System.Convert.ToDateTime(dtData.Rows[i]["receipt_date"].ToString()).ToString("yyyy-MM-dd HH:mm:ss") + "'";
                     sSql += " ,'" + SqlEscape(dtData.Rows[i]["remarks"].ToString()) + "'";
                     sSql += " ,now(), 0 ,now(), 0";
                     sSql += ")";
