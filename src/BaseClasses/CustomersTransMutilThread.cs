@@ -70,7 +70,7 @@ namespace VALSALIN.BaseClasses
         }
 
         /// <summary>
-        /// Closes the source connection. TransMain calls it only on the success path.
+        /// Closes the source connection. TransMain calls it on every path after the source opened.
         /// </summary>
         private void DB_Close_S()
         {
@@ -102,7 +102,7 @@ namespace VALSALIN.BaseClasses
         }
 
         /// <summary>
-        /// Closes the target connection. TransMain calls it only on the success path.
+        /// Closes the target connection. TransMain calls it on every path after the target opened.
         /// </summary>
         private void DB_Close_E()
         {
@@ -136,12 +136,20 @@ namespace VALSALIN.BaseClasses
                 return false;
 
             if (!DB_Open_E())
+            {
+                DB_Close_S();
                 return false;
+            }
 
             // Every failure path inside TransCust has already posted its own message and removed
-            // whatever target rows that path cleans up. This method only passes the false back.
+            // whatever target rows that path cleans up. This method closes both connections and
+            // passes the false back.
             if (!TransCust())
+            {
+                DB_Close_S();
+                DB_Close_E();
                 return false;
+            }
 
             DB_Close_S();
             DB_Close_E();
@@ -154,7 +162,7 @@ namespace VALSALIN.BaseClasses
         /// from source data, write opening balances, create the accounting-partner row, copy the
         /// earlier *_trans history, archive the live sales, receipts, purchases and payments under
         /// a new transfer number, and finally swap visibility. The clean-up on failure grows with
-        /// the step: before the opening balance only customers is removed, after it
+        /// the step: before the opening balance only customers is removed, from it
         /// customer_begin_balance is removed as well, and from the history copy onward
         /// Del_CustTotal also removes account_cust.
         /// </summary>
@@ -224,6 +232,7 @@ namespace VALSALIN.BaseClasses
             // cur_arrear and cur_recvbl on the target customer stay 0.
             if (!this.InsertCustomerBeginBalanceTable(dArrear, dRecvbl, sCode))
             {
+                this.Del_Customer_begin_balance(sCode, sCode1);
                 this.Del_Customers(sCode, sCode1);
                 this.RunPutMsg("거래처명 : [" + this.m_nRow_Cust["comp_name"]?.ToString() + "] 기초데이터 생성시 오류가 발생하였습니다.", "거래처 기초잔액 생성 실패");
                 return false;
