@@ -186,7 +186,7 @@ namespace VALSALIN.BaseClasses
             // Loads the full source customer row by its numeric code. A null table means the query
             // failed and zero rows means no such customer. Both abort before anything is written
             // to the target.
-            sSql = this.GetSQL((int)EnumType.Customers, this.m_nRow_Cust["code"].ToString());
+            sSql = this.GetSQL(EnumType.Customers, this.m_nRow_Cust["code"].ToString());
             dtTable = m_db_S.GetDataTable(sSql, true, false);
             if (dtTable == null)
             {
@@ -201,7 +201,7 @@ namespace VALSALIN.BaseClasses
 
             // With no key, GetSQL builds "WHERE 1 = 2", so this query returns no rows. Its result
             // is not used.
-            sSql = this.GetSQL((int)EnumType.Customers);
+            sSql = this.GetSQL(EnumType.Customers);
             m_db_E.GetDataTable(sSql, true, false);
 
             if (!this.InsertCustomersTable(dtTable.Rows[0], out sCode, out sCode1))
@@ -473,8 +473,8 @@ namespace VALSALIN.BaseClasses
             m_db_E.InsertAppendN(sbSql_Vals, _dtRow["biztype"]);
             // code1 gets the newly generated value. code2 gets sCODE1, which is never assigned in
             // this method, so it is written as an empty string. login_id is written the same way.
-            m_db_E.InsertAppendA(sbSql_Vals, (object)sCODE);
-            m_db_E.InsertAppendA(sbSql_Vals, (object)sCODE1);
+            m_db_E.InsertAppendA(sbSql_Vals, sCODE);
+            m_db_E.InsertAppendA(sbSql_Vals, sCODE1);
             // ocode is forced to 1, matching the ocode = 1 written by every archive insert further
             // down.
             m_db_E.InsertAppendN(sbSql_Vals, 1);    // ocode
@@ -528,13 +528,13 @@ namespace VALSALIN.BaseClasses
             m_db_E.InsertAppendN(sbSql_Vals, _dtRow["pt_index"]);
             m_db_E.InsertAppendN(sbSql_Vals, _dtRow["pt_cash"]);
             m_db_E.InsertAppendN(sbSql_Vals, _dtRow["pt_card"]);
-            m_db_E.InsertAppendA(sbSql_Vals, (object)sCODE1);
+            m_db_E.InsertAppendA(sbSql_Vals, sCODE1);
             // The SQL keywords NULL and NOW() are appended through InsertAppendN, the same call
             // used for the numeric values.
-            m_db_E.InsertAppendN(sbSql_Vals, (object)"NULL");
-            m_db_E.InsertAppendN(sbSql_Vals, (object)"NOW()");  //data_created
-            m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_creator
-            m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_updater
+            m_db_E.InsertAppendN(sbSql_Vals, "NULL");
+            m_db_E.InsertAppendN(sbSql_Vals, "NOW()");  //data_created
+            m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_creator
+            m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_updater
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define1"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define2"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define3"]);
@@ -543,8 +543,8 @@ namespace VALSALIN.BaseClasses
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define6"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define7"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["user_define8"]);
-            m_db_E.InsertAppendN(sbSql_Vals, (object)"NULL");
-            m_db_E.InsertAppendN(sbSql_Vals, (object)"NULL");
+            m_db_E.InsertAppendN(sbSql_Vals, "NULL");
+            m_db_E.InsertAppendN(sbSql_Vals, "NULL");
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["cust_bankbook"]);
             sbSql_Vals.Append(")");
 
@@ -593,13 +593,13 @@ namespace VALSALIN.BaseClasses
                     sSql_Ins = "";
                     sSql_Ins = "INSERT INTO customer_begin_balance (yyyymm, ccode, begin_arrear, begin_recvbl, begin_pt, data_created, data_creator, data_updater) VALUES (";
                     m_db_E.InsertAppendN(sbSql_Vals, nRow["yyyymm"]);
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)_sCode);
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)_dArrear);
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)_dRecvbl);
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)0);
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)"NOW()");  //data_created
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_creator
-                    m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_updater
+                    m_db_E.InsertAppendN(sbSql_Vals, _sCode);
+                    m_db_E.InsertAppendN(sbSql_Vals, _dArrear);
+                    m_db_E.InsertAppendN(sbSql_Vals, _dRecvbl);
+                    m_db_E.InsertAppendN(sbSql_Vals, 0);
+                    m_db_E.InsertAppendN(sbSql_Vals, "NOW()");  //data_created
+                    m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_creator
+                    m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_updater
                     sbSql_Vals.Append(")");
                     sSql_Ins += sbSql_Vals.ToString();
 
@@ -615,14 +615,14 @@ namespace VALSALIN.BaseClasses
 
                 sSql_Ins = "";
                 sSql_Ins = "INSERT INTO customer_begin_balance (yyyymm, ccode, begin_arrear, begin_recvbl, begin_pt, data_created, data_creator, data_updater) VALUES (";
-                m_db_E.InsertAppendN(sbSql_Vals, (object)0);
-                m_db_E.InsertAppendN(sbSql_Vals, (object)_sCode);
-                m_db_E.InsertAppendN(sbSql_Vals, (object)_dArrear);
-                m_db_E.InsertAppendN(sbSql_Vals, (object)_dRecvbl);
-                m_db_E.InsertAppendN(sbSql_Vals, (object)0);
-                m_db_E.InsertAppendN(sbSql_Vals, (object)"NOW()");  //data_created
-                m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_creator
-                m_db_E.InsertAppendN(sbSql_Vals, (object)0);    //data_updater
+                m_db_E.InsertAppendN(sbSql_Vals, 0);
+                m_db_E.InsertAppendN(sbSql_Vals, _sCode);
+                m_db_E.InsertAppendN(sbSql_Vals, _dArrear);
+                m_db_E.InsertAppendN(sbSql_Vals, _dRecvbl);
+                m_db_E.InsertAppendN(sbSql_Vals, 0);
+                m_db_E.InsertAppendN(sbSql_Vals, "NOW()");  //data_created
+                m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_creator
+                m_db_E.InsertAppendN(sbSql_Vals, 0);    //data_updater
                 sbSql_Vals.Append(")");
                 sSql_Ins += sbSql_Vals.ToString();
 
@@ -645,16 +645,16 @@ namespace VALSALIN.BaseClasses
             StringBuilder sbSql_Vals = new StringBuilder();
 
             sSql_Ins = "INSERT INTO account_cust (code, ocode, co_name, comp_sn, ps_name, biztype, hidden, ccode_type, ccode) VALUES (";
-            m_db_E.InsertAppendA(sbSql_Vals, (object)_sCode1);
-            m_db_E.InsertAppendN(sbSql_Vals, (object)1);
+            m_db_E.InsertAppendA(sbSql_Vals, _sCode1);
+            m_db_E.InsertAppendN(sbSql_Vals, 1);
             // co_name takes comp_alias, not comp_name.
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["comp_alias"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["comp_sn"]);
             m_db_E.InsertAppendA(sbSql_Vals, _dtRow["ceo_name"]);
             m_db_E.InsertAppendN(sbSql_Vals, _dtRow["biztype"]);
-            m_db_E.InsertAppendN(sbSql_Vals, (object)0);        // hidden
-            m_db_E.InsertAppendN(sbSql_Vals, (object)1);        // ccode_type
-            m_db_E.InsertAppendN(sbSql_Vals, (object)_sCode);   // ccode
+            m_db_E.InsertAppendN(sbSql_Vals, 0);        // hidden
+            m_db_E.InsertAppendN(sbSql_Vals, 1);        // ccode_type
+            m_db_E.InsertAppendN(sbSql_Vals, _sCode);   // ccode
             sbSql_Vals.Append(")");
             sSql_Ins += sbSql_Vals.ToString();
 
@@ -701,7 +701,7 @@ namespace VALSALIN.BaseClasses
                 // against the receivable.
                 for (int i = 0; i < 2; i++)
                 {
-                    if (i == (int)((EnumType.PayType)EnumType.PayType.Buy))
+                    if (i == (int)EnumType.PayType.Buy)
                     {
                         sTableName_1 = "buy_m";
                         sTableName_2 = "buy_d";
@@ -774,7 +774,7 @@ namespace VALSALIN.BaseClasses
                         }
                         // Each pass writes only its own output, so the buy pass result is never
                         // overwritten by the sale pass.
-                        if (i == (int)((EnumType.PayType)EnumType.PayType.Buy))
+                        if (i == (int)EnumType.PayType.Buy)
                         {
                             _dArrear = Double.Parse(dInv1.ToString());
                         }
@@ -2554,7 +2554,7 @@ namespace VALSALIN.BaseClasses
 
             switch (_iType)
             {
-                case (int)EnumType.Customers:
+                case EnumType.Customers:
                     sSql = "SELECT * FROM customers";
                     if (_sKey == "")
                         sSql += " WHERE 1 = 2";
@@ -2562,12 +2562,12 @@ namespace VALSALIN.BaseClasses
                         sSql += " WHERE code = " + _sKey;
                     break;
 
-                case (int)EnumType.Customer_Begin_Balance:
+                case EnumType.Customer_Begin_Balance:
                     sSql = "SELECT * FROM customer_begin_balance";
                     sSql += " WHERE 1 = 2";
                     break;
 
-                case (int)EnumType.Account_Cust:
+                case EnumType.Account_Cust:
                     sSql = "SELECT * FROM account_cust";
                     sSql += " WHERE 1 = 2";
                     break;

@@ -546,7 +546,7 @@ namespace VALSALIN.BaseClasses
 
                 if (_table.Rows[0]["set_yn"].ToString() == "0")
                 {
-                    m_ReturnTable.ImportRow(_table.Rows.Find((code)));
+                    m_ReturnTable.ImportRow(_table.Rows.Find(code));
                 }
                 else if (_table.Rows[0]["set_yn"].ToString() == "1")
                 {
@@ -568,12 +568,12 @@ namespace VALSALIN.BaseClasses
                     }
                     else
                     {
-                        m_ReturnTable.ImportRow(_table.Rows.Find((code)));
+                        m_ReturnTable.ImportRow(_table.Rows.Find(code));
                     }
                 }
                 else
                 {
-                    m_ReturnTable.ImportRow(_table.Rows.Find((code)));
+                    m_ReturnTable.ImportRow(_table.Rows.Find(code));
                 }
                 m_ReturnYn = true;
                 return;
@@ -618,7 +618,7 @@ namespace VALSALIN.BaseClasses
 
             // 거래처별 지정등록상품
             if (m_parms.BizMode != BizMode.BOTH
-                && (bool)m_bCustProdView && m_parms.Ccode != 0 && IsCustProdYN(m_parms.Ccode))
+                && m_bCustProdView && m_parms.Ccode != 0 && IsCustProdYN(m_parms.Ccode))
             {
                 strSql += " INNER JOIN customer_x_product as f ON f.pcode = a.code and f.ccode = " + m_parms.Ccode.ToString();
             }
@@ -626,7 +626,7 @@ namespace VALSALIN.BaseClasses
 
 
             // 거래처별 지정등록상품 > 소분류
-            if ((bool)m_bCustPCategoryView && IsCustProdCateYN(m_parms.Ccode))
+            if (m_bCustPCategoryView && IsCustProdCateYN(m_parms.Ccode))
             {
                 strSql += " INNER JOIN customer_x_product_category as g on " +
                            " c.code = g.prod_cate_code and c.lv = 2 and g.ccode =" + m_parms.Ccode.ToString() +
@@ -635,7 +635,7 @@ namespace VALSALIN.BaseClasses
 
 
             // 사업장별 지정등록상품 > 소분류
-            if ((bool)m_bOfficePCategoryView && ProductCategoryTable.GetOfficeXProudctCateogry(m_iOcode))
+            if (m_bOfficePCategoryView && ProductCategoryTable.GetOfficeXProudctCateogry(m_iOcode))
             {
                 strSql += " INNER JOIN office_x_product_category as i on " +
                           " c.code = i.prod_cate_code and i.ocode = " + m_iOcode.ToString();
