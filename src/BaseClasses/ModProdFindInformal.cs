@@ -131,7 +131,7 @@ namespace VALSALIN.BaseClasses
             string strSql;
             string strWhere = string.Empty;
             int iSelect = 0;
-            bool isCanceled = false;
+            bool isSelected = false;
 
 
             DataTable _table = null;
@@ -295,14 +295,14 @@ namespace VALSALIN.BaseClasses
 
 
                 int intOut;
-                isCanceled = int.TryParse(sReturnValue, out intOut) && intOut >= 1 && intOut <= _table.Rows.Count;
-                if (isCanceled)
+                isSelected = int.TryParse(sReturnValue, out intOut) && intOut >= 1 && intOut <= _table.Rows.Count;
+                if (isSelected)
                 {
                     iSelect = intOut - 1;
                 }
             }
 
-            if (_table.Rows.Count == 1 || isCanceled)
+            if (_table.Rows.Count == 1 || isSelected)
             {
                 if (!m_parms.IsQtyDefaultZero && int.Parse(_table.Rows[iSelect]["qty"].ToString()) == 0)
                 {
@@ -724,21 +724,21 @@ namespace VALSALIN.BaseClasses
 
             for (int cnt = 0; cnt < _table.Rows.Count; cnt++)
             {
-                string strSQLCommand = string.Empty;
+                string strChildQty = string.Empty;
                 DataRow _NewRow = _table.Rows[cnt];
 
                 strSql = "select ps.child_qty from product_set as ps where ps.parent_pcode = " + _sCode + " and child_pcode = " + int.Parse(_NewRow["code"].ToString()).ToString();
 
-                strSQLCommand = GVar.Db.ExecuteScalar(strSql,false).ToString();
+                strChildQty = GVar.Db.ExecuteScalar(strSql,false).ToString();
 
 
-                if (strSQLCommand == "")
+                if (strChildQty == "")
                 {
-                    strSQLCommand = "1";
+                    strChildQty = "1";
                 }
 
 
-                _NewRow["qty"] = _iqty * double.Parse(strSQLCommand);
+                _NewRow["qty"] = _iqty * double.Parse(strChildQty);
 
                 m_ReturnTable.ImportRow(_NewRow);
 
