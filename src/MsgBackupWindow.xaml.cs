@@ -94,7 +94,7 @@ namespace VALSALIN
             this.txtExit.FontSize = 16;
             this.txtCancel.FontSize = 16;
 
-            this.imgMain.Source = new BitmapImage(new Uri(@"/Images/종료_close.png", UriKind.Relative)); ;
+            this.imgMain.Source = new BitmapImage(new Uri(@"/Images/종료_close.png", UriKind.Relative));
             this.imgMain.Margin = new Thickness(0, 0, 0, -60);
 
             this.txtHard.HorizontalAlignment = HorizontalAlignment.Center;

@@ -49,7 +49,6 @@ namespace VALSALIN.BaseClasses
         private bool DB_Open_S()
         {
             string sDB_Pass = string.Empty;
-            string sDB_User = string.Empty;
 
             string sIp = this.m_nRow_Agency_S["agency_dbip"].ToString();
             string sDB_ID = this.m_nRow_Agency_S["agency_id"].ToString() + "_sg";
@@ -84,7 +83,6 @@ namespace VALSALIN.BaseClasses
         private bool DB_Open_E()
         {
             string sDB_Pass = string.Empty;
-            string sDB_User = string.Empty;
 
             string sIp = this.m_nRow_Agency_E["agency_dbip"].ToString();
             string sDB_ID = this.m_nRow_Agency_E["agency_id"].ToString() + "_sg";
